@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AnaliticController : object {
+
+    public static void SendEvent(string category, string eventName, int val = -1) {
+        if (Analytics.gua != null) {
+            Analytics.gua.sendEventHit(category, eventName, null, val);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CountriesList : MonoBehaviour {
+
+    public CountryBtn[] list;
+
+
+    
+}

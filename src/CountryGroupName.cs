@@ -1,0 +1,11 @@
+public enum CountryGroupName {
+	A,
+	B,
+	C,
+	D,
+	E,
+	F,
+	G,
+	H,
+	I
+}
