@@ -206,8 +206,8 @@ public class MainMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Mirrors OnTeamToggle for the opponent, reading countries from OpponentSelectionMenuWnd's
-    /// CountryStats and writing SelectedOpponent.
+    /// Mirrors OnTeamToggle for the opponent, reading countries from the one CountryStats,
+    /// CountryStats.instance, and writing SelectedOpponent.
     /// </summary>
     public void OnOpponentToggle(Toggle sender)
     {
@@ -218,7 +218,7 @@ public class MainMenu : MonoBehaviour
             this.OpponentPlaceholder.SetActive(false);
             this.OpponentSelected.SetActive(true);
             this.OpponentSelectedText.SetActive(true);
-            foreach (Country country in OpponentSelectionMenuWnd.GetComponent<CountryStats>().Countries)
+            foreach (Country country in CountryStats.instance.Countries)
             {
                 if (country.UefaCode == sender.name)
                 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 [System.Serializable]
-public class MainScreenTeamList
+public class MainScreenTeamList : MonoBehaviour
 {
     public Text score;
     public Text name;
@@ -69,6 +69,7 @@ public class UIMainScreen : ScreenBase
 
     private void OnEnable()
     {
+        StartCoroutine("LoopArcadeAnimation");
     }
 
 
