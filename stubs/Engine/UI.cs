@@ -1,0 +1,65 @@
+// Stand-in for Unity's uGUI (UnityEngine.UI), UnityEngine.Events and UnityEngine.EventSystems: controls keep values, events call listeners.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent
+    {
+        List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveListener(UnityAction call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public void Invoke() { foreach (var c in calls.ToArray()) Host.Guard(() => c()); }
+    }
+
+    public class UnityEvent<T0>
+    {
+        List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) Host.Guard(() => c(arg0)); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+
+    public class Graphic : MonoBehaviour { public Color color = Color.white; }
+    public class Text : Graphic { public string text = ""; }
+    public class Image : Graphic { public Sprite sprite; }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+        public Image image => GetComponent<Image>();
+    }
+    public class Button : Selectable { public UnityEvent onClick = new UnityEvent(); }
+    public class Toggle : Selectable
+    {
+        bool on;
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+        public bool isOn { get { return on; } set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
+    }
+    public class Slider : Selectable
+    {
+        float v;
+        public float minValue, maxValue = 1;
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
+        public float value
+        {
+            get { return v; }
+            set { value = Mathf.Clamp(value, minValue, maxValue); if (v == value) return; v = value; onValueChanged.Invoke(value); }
+        }
+    }
+    public class ScrollRect : MonoBehaviour { public float verticalNormalizedPosition; }
+}
