@@ -639,5 +639,6 @@ public class Game : MonoBehaviour
 
     void ResumeGame()
     {
+        isPaused = false;
     }
 }

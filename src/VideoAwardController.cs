@@ -12,8 +12,11 @@ public class VideoAwardController : MonoBehaviour
 
     void Awake()
     {
-        
+        Ads.AvailabilityChanged += VideoAvailabilityChangedEvent;
+        VideoAvailabilityChangedEvent(Ads.IsReady);
     }
+
+    void OnDestroy() { Ads.AvailabilityChanged -= VideoAvailabilityChangedEvent; }
 
     // Start is called before the first frame update
     void Start()
@@ -22,10 +25,13 @@ public class VideoAwardController : MonoBehaviour
 
     void VidoeEnd()
     {
+        isRewarded = true;
+        UpdateState();
     }
 
     public void ShowRewardVideo()
     {
+        Ads.ShowRewardedVideo(watched => { if (watched) VidoeEnd(); });
     }
 
     void OnEnable()
