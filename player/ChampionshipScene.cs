@@ -62,6 +62,7 @@ public static class ChampionshipScene
         foreach (var c in new[] { "ESP", "POR", "GER", "FRA", "ITA", "ENG", "NED", "BEL" })
             Host.RegisterResource(c, new Texture2D(2, 2) { name = "kit_" + c });
         var game = Kit.Go("Game").AddComponent<Game>();
+        game.gameObject.AddComponent<BallMaterials>();
         var pitch = Kit.Go("Pitch").transform;
         Box("Ground", pitch, new Vector3(0, G - 0.5f, 0), new Vector3(400, 1, 400));
         var stands = Kit.Sprite("Stands", pitch, Kit.Art("stands"));
@@ -93,6 +94,7 @@ public static class ChampionshipScene
         game.goalKeeper.animator = keeper;
         keeper.gameObject.AddComponent<MeshRenderer>().material = Kit.Mat("keeper");
         keeper.gameObject.AddComponent<FootballerTextureLoader>();
+        keeper.gameObject.AddComponent<Char>();
 
         game.defenders = Kit.Go("Defenders", pitch).transform;
         game.defendersArray = new GameObject[4];

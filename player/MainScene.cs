@@ -52,6 +52,7 @@ public static class MainScene {
         for (int i = 0; i < 4; i++) Kit.Text("Label", Kit.Button("Coins pack " + (i + 1), gold.transform, packs[i]).transform, store.GetComponent<PurcheseController>().coinsPacks[i] + " COINS");
         Kit.Button("Buy no ads", gold.transform, gold.OnBuyNoAds);
         Kit.Button("Restore", gold.transform, gold.OnRestorePurchases);
+        Kit.Button("Free coins", gold.transform, gold.OnGetFreeCoinsFacebook).gameObject.AddComponent<TestFB>();
         var balls = AddPage<ScreenBase>("Balls page", Page.SHOP_BALLS, ui.OnShowMainMenu);
         var items = new BallShopBtn[model.balls.Length];
         UnityAction refresh = () => { foreach (var it in items) it.UpdateBtn(); };
