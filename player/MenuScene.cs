@@ -93,7 +93,7 @@ public static class MenuScene
         Simple("Quick match", content, "OnPlay");
         var bottom = Kit.Go("Bottom panel", menu.mainMenuWindow).transform;
         Simple("Hello", bottom, "OnShowStartPopup");
-        Simple("Menu panel", bottom, "OnShowMainMenu");
+        Simple("Menu panels", bottom, "OnShowMainMenu");
 
         menu.teamyourWindow = Window("Your team window", world, false);
         Kit.Text("Your team title", menu.teamyourWindow, "YOUR TEAM");
