@@ -25,7 +25,7 @@ public class UIPrepearTeams : ScreenBase
     {
         if (!PlayerPrefs.HasKey(Model.plPref_OpponentTeam))
         {
-            PlayerPrefs.SetString(Model.plPref_OpponentTeam, CountryStats.instance.Countries[0].UefaCode);
+            PlayerPrefs.SetString(Model.plPref_OpponentTeam, CountryStats.instance.Countries[CountryStats.instance.Countries[0].UefaCode == PlayerPrefs.GetString(Model.plPref_PlayerTeam) ? 1 : 0].UefaCode);
         }
 
         flag1.sprite = defSprite1;
