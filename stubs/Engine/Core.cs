@@ -39,16 +39,13 @@ namespace UnityEngine
         internal bool active = true, prefab;
         public Transform transform;
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params System.Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             transform = new Transform { gameObject = this };
             comps.Add(transform);
             Host.all.Add(this);
-            foreach (var t in components) AddComponent(t);
         }
         public GameObject gameObject => this;
         public bool activeSelf => active;

@@ -272,7 +272,7 @@ namespace UnityEngine
 
         static GameObject Copy(GameObject s, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(s.name) { active = s.active, tag = s.tag, layer = s.layer };
+            var g = new GameObject(s.name) { active = s.active, tag = s.tag };
             if (s.transform is RectTransform) g.AddComponent<RectTransform>();
             s.transform.CopyTo(g.transform);
             map[s] = g; map[s.transform] = g.transform;

@@ -104,7 +104,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object Load(string path) => Host.resources.TryGetValue(path, out var o) ? o : null;
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
     public class WWW

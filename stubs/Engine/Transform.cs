@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public Quaternion localRotation { get { return lr; } set { lr = Quaternion.Fix(value); } }
         public Transform parent { get { return p; } set { SetParent(value); } }
-        public Transform root => p == null ? this : p.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();

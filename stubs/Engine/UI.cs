@@ -11,7 +11,6 @@ namespace UnityEngine.Events
         List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (var c in calls.ToArray()) Host.Guard(() => c()); }
     }
 
@@ -20,7 +19,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) Host.Guard(() => c(arg0)); }
     }
 }
@@ -49,17 +47,6 @@ namespace UnityEngine.UI
         bool on;
         public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
         public bool isOn { get { return on; } set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
-    }
-    public class Slider : Selectable
-    {
-        float v;
-        public float minValue, maxValue = 1;
-        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
-        public float value
-        {
-            get { return v; }
-            set { value = Mathf.Clamp(value, minValue, maxValue); if (v == value) return; v = value; onValueChanged.Invoke(value); }
-        }
     }
     public class ScrollRect : MonoBehaviour { public float verticalNormalizedPosition; }
 }
