@@ -23,8 +23,7 @@ namespace UnityEngine
         public override int GetHashCode() => id;
         public override string ToString() => name;
 
-        public static void Destroy(Object o) { Host.Destroy(o, 0); }
-        public static void Destroy(Object o, float t) { Host.Destroy(o, t); }
+        public static void Destroy(Object o) { Host.Destroy(o); }
         public static void DontDestroyOnLoad(Object o) { if (o is Component c) o = c.gameObject; Host.kept.Add((GameObject)o); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, false, default(Vector3), default(Quaternion)); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -54,7 +53,6 @@ namespace UnityEngine
             get { return active && !destroyed && (transform.parent == null ? !prefab : transform.parent.gameObject.activeInHierarchy); }
         }
         public void SetActive(bool v) { if (active == v) return; active = v; Host.Sync(this); }
-        public bool CompareTag(string t) => tag == t;
 
         public T GetComponent<T>() { foreach (var c in comps) if (c is T r) return r; return default(T); }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in comps) if (c is T r) l.Add(r); return l.ToArray(); }
@@ -80,14 +78,13 @@ namespace UnityEngine
             if (c is MonoBehaviour m) Host.SyncOne(m);
             return c;
         }
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string method, object value = null)
         {
             if (!activeInHierarchy) return;
             foreach (var c in comps.ToArray()) if (c is MonoBehaviour m && !m.destroyed) Host.Call(m, method, value);
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Component : Object
     {
@@ -95,13 +92,11 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string method, object value = null)
         {
-            gameObject.SendMessage(method, value, options);
+            gameObject.SendMessage(method, value);
         }
     }
 
@@ -121,8 +116,6 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
         public void Invoke(string method, float delay) { Host.invokes.Add(new Host.Pending { m = this, name = method, at = Host.time + delay }); }
-        public void CancelInvoke() { Host.invokes.RemoveAll(p => p.m == (object)this); }
-        public void CancelInvoke(string method) { Host.invokes.RemoveAll(p => p.m == (object)this && p.name == method); }
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine, null);
         public Coroutine StartCoroutine(string method)
@@ -132,12 +125,9 @@ namespace UnityEngine
             return Host.StartRoutine(this, (IEnumerator)mi.Invoke(this, mi.GetParameters().Length == 0 ? null : new object[1]), method);
         }
         public void StopCoroutine(string method) { foreach (var c in Host.routines) if (c.owner == (object)this && c.name == method) c.done = true; }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { foreach (var c in Host.routines) if (c.owner == (object)this) c.done = true; }
     }
 
-    public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal IEnumerator e;
         internal MonoBehaviour owner;
@@ -147,7 +137,7 @@ namespace UnityEngine
         internal int frame;
         internal bool done;
     }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }

@@ -13,10 +13,10 @@ namespace UnityEngine
         public static bool PointerDown;
         public static List<(GameObject owner, string text)> GuiLabels = new List<(GameObject, string)>();
 
-        internal class Pending { public MonoBehaviour m; public string name; public double at; public System.Action a; public Object o; }
+        internal class Pending { public MonoBehaviour m; public string name; public double at; public System.Action a; }
         internal static List<GameObject> all = new List<GameObject>();
         internal static HashSet<GameObject> kept = new HashSet<GameObject>();
-        internal static List<Pending> invokes = new List<Pending>(), timers = new List<Pending>(), doomed = new List<Pending>();
+        internal static List<Pending> invokes = new List<Pending>(), timers = new List<Pending>();
         internal static List<Coroutine> routines = new List<Coroutine>();
         internal static List<Object> dying = new List<Object>();
         internal static Dictionary<string, Object> resources = new Dictionary<string, Object>();
@@ -48,7 +48,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in all) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
-            all.Clear(); kept.Clear(); invokes.Clear(); timers.Clear(); doomed.Clear(); routines.Clear(); dying.Clear();
+            all.Clear(); kept.Clear(); invokes.Clear(); timers.Clear(); routines.Clear(); dying.Clear();
             resources.Clear(); scenes.Clear(); GuiLabels.Clear(); Physics.contacts.Clear();
             time = realTime = levelStart = fixedTime = 0; delta = realDelta = 0; frame = 0;
             Time.timeScale = 1; building = false; pendingLoad = null;
@@ -72,7 +72,6 @@ namespace UnityEngine
             down = PointerDown && !prevDown; up = !PointerDown && prevDown; prevDown = PointerDown;
             keys = nextKeys; nextKeys = new HashSet<KeyCode>();
             Due(timers, realTime, p => Guard(p.a));
-            Due(doomed, time, p => dying.Add(p.o));
             foreach (var m in Live()) if (m.on && !m.started) { m.started = true; Call(m, "Start"); }
             float d = delta;
             for (delta = 0.02f; fixedTime + 0.02 <= time + 1e-6; fixedTime += 0.02)
@@ -197,10 +196,10 @@ namespace UnityEngine
             else if ((!live || !m.enabled) && m.on) { m.on = false; Call(m, "OnDisable"); }
         }
 
-        internal static void Destroy(Object o, float t)
+        internal static void Destroy(Object o)
         {
             if (o == null || o is Transform) return;
-            if (t > 0) doomed.Add(new Pending { o = o, at = time + t }); else dying.Add(o);
+            dying.Add(o);
         }
 
         static void Kill(Object o, bool detach)

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
+        public Vector3 velocity;
         public bool isKinematic, useGravity = true;
     }
 
@@ -20,12 +20,7 @@ namespace UnityEngine
     public class Collider2D : Behaviour { }
     public class BoxCollider2D : Collider2D { }
 
-    public class Collision
-    {
-        public GameObject gameObject;
-        public Collider collider;
-        public Vector3 relativeVelocity;
-    }
+    public class Collision { }
 
     public struct RaycastHit { }
 
@@ -47,7 +42,7 @@ namespace UnityEngine
                         if (c is Rigidbody r && !r.isKinematic) bodies.Add(r);
                     }
             var now = new HashSet<long>();
-            var sends = new List<(GameObject to, Collider other, Collider self, Vector3 rel)>();
+            var sends = new List<(GameObject to, Collider other, Collider self)>();
             foreach (var b in bodies)
             {
                 if (b.useGravity) b.velocity += gravity * dt;
@@ -62,9 +57,7 @@ namespace UnityEngine
                         long key = bc.id < oc.id ? (long)bc.id << 32 | (uint)oc.id : (long)oc.id << 32 | (uint)bc.id;
                         bool had = contacts.Contains(key);
                         if (!(d > 0 || had && d > -Skin) || !now.Add(key)) continue;
-                        var orb = oc.GetComponent<Rigidbody>();
-                        var rel = b.velocity - (orb != null ? orb.velocity : Vector3.zero);
-                        if (!had) { sends.Add((b.gameObject, oc, bc, rel)); sends.Add((oc.gameObject, bc, oc, rel)); }
+                        if (!had) { sends.Add((b.gameObject, oc, bc)); sends.Add((oc.gameObject, bc, oc)); }
                         if (d > 0 && !bc.isTrigger && !oc.isTrigger)
                         {
                             b.transform.position += n * d;
@@ -79,7 +72,7 @@ namespace UnityEngine
             {
                 bool trigger = s.other.isTrigger || s.self.isTrigger;
                 if (trigger) s.to.SendMessage("OnTriggerEnter", s.other);
-                else s.to.SendMessage("OnCollisionEnter", new Collision { gameObject = s.other.gameObject, collider = s.other, relativeVelocity = s.rel });
+                else s.to.SendMessage("OnCollisionEnter", new Collision());
             }
         }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
         public bool enabled = true;
         Material m;
         public Material material { get { return m ?? (m = new Material()); } set { m = value; } }
-        public Material[] materials { get { return new[] { material }; } set { m = value.Length > 0 ? value[0] : null; } }
     }
     public class MeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer
@@ -19,7 +18,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color = Color.white;
         public Texture mainTexture;
         public Material() { name = "Default-Material"; }
         public Material(string name) { this.name = name; }
@@ -28,20 +26,17 @@ namespace UnityEngine
     public class Texture2D : Texture { public Texture2D(int width, int height) { } }
     public class Sprite : Object
     {
-        public Sprite() { }
         public Sprite(string name) { this.name = name; }
     }
 
     public class GUITexture : Behaviour
     {
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-        public Texture texture;
         public Rect pixelInset;
     }
-    public class GUIStyle { public int fontSize; }
+    public class GUIStyle { }
     public static class GUI
     {
-        public static void Label(Rect position, string text) { Label(position, text, null); }
         public static void Label(Rect position, string text, GUIStyle style)
         {
             Host.GuiLabels.Add((Host.current != null ? Host.current.gameObject : null, text));
@@ -51,7 +46,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1;
-        public bool mute, loop;
+        public bool loop;
         bool playing;
         double until;
         public bool isPlaying => playing && (loop || Host.realTime < until);
@@ -65,10 +60,7 @@ namespace UnityEngine
         public Dictionary<string, object> parameters = new Dictionary<string, object>();
         public void Play(string stateName) { state = stateName; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-        public void SetTrigger(string name) { parameters[name] = true; }
     }
 
     public class ParticleEmitter : Component { public bool emit = true; }

@@ -35,7 +35,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             var lines = new List<string>();
@@ -48,8 +47,8 @@ namespace UnityEngine
         static string Unescape(string s) => System.Uri.UnescapeDataString(s);
     }
 
-    public enum SystemLanguage { English, French, German, Italian, Portuguese, Russian, Spanish, Unknown }
-    public enum KeyCode { None, Backspace, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow, Menu }
+    public enum SystemLanguage { English, Portuguese, Spanish }
+    public enum KeyCode { Escape }
 
     public static class Application
     {
@@ -65,7 +64,6 @@ namespace UnityEngine
         public static void Quit() { Debug.Log("quit"); Host.QuitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("open " + url); }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
     }
 
     public static class Time
@@ -74,7 +72,6 @@ namespace UnityEngine
         public static float time => (float)Host.time;
         public static float deltaTime => Host.delta;
         public static float unscaledDeltaTime => Host.realDelta;
-        public static float realtimeSinceStartup => (float)Host.realTime;
         public static float fixedDeltaTime => 0.02f;
         public static float timeSinceLevelLoad => (float)(Host.time - Host.levelStart);
     }
@@ -83,7 +80,6 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition => Host.Pointer;
         public static Vector3 acceleration => Host.Acceleration;
-        public static bool GetMouseButton(int button) => button == 0 && Host.PointerDown;
         public static bool GetMouseButtonDown(int button) => button == 0 && Host.down;
         public static bool GetMouseButtonUp(int button) => button == 0 && Host.up;
         public static bool GetKeyDown(KeyCode key) => Host.keys.Contains(key);
@@ -109,11 +105,9 @@ namespace UnityEngine
     public class WWW
     {
         static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient { Timeout = System.TimeSpan.FromSeconds(2) };
-        public string url, text = "", error;
-        public bool isDone = true;
+        public string text = "", error;
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 var r = http.GetAsync(url).GetAwaiter().GetResult();
@@ -126,9 +120,7 @@ namespace UnityEngine
 
     public class HeaderAttribute : System.Attribute { public HeaderAttribute(string header) { } }
     public class HideInInspector : System.Attribute { }
-    public class SerializeField : System.Attribute { }
     public class ExecuteInEditMode : System.Attribute { }
-    public class RequireComponent : System.Attribute { public RequireComponent(System.Type type) { } }
 }
 
 namespace UnityEngine.SceneManagement

@@ -13,7 +13,7 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Quaternion localRotation { get { return lr; } set { lr = Quaternion.Fix(value); } }
-        public Transform parent { get { return p; } set { SetParent(value); } }
+        public Transform parent { get { return p; } }
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
@@ -58,12 +58,8 @@ namespace UnityEngine
             get { return p == null ? lr : p.rotation * lr; }
             set { localRotation = p == null ? value : Quaternion.Inverse(p.rotation) * Quaternion.Fix(value); }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
         public Vector3 lossyScale => p == null ? localScale : Vector3.Scale(p.lossyScale, localScale);
-        public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 v)
         {
@@ -78,13 +74,11 @@ namespace UnityEngine
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
-        public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 target)
         {
             var d = target - position;
             if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d);
         }
-        public void Rotate(Vector3 euler) { localRotation = lr * Quaternion.Euler(euler); }
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             var q = Quaternion.AngleAxis(angle, axis);
