@@ -7,12 +7,6 @@ public class ComponentTests
 {
     const string Goal = "swipe 360 100 280 700 0.3", Wide = "swipe 360 100 150 700 0.3";
 
-    static GameObject Obj(string n)
-    {
-        foreach (var t in All<Transform>()) if (t.name == n) return t.gameObject;
-        return null;
-    }
-
     static List<T> All<T>()
     {
         var l = new List<T>();
@@ -20,7 +14,7 @@ public class ComponentTests
         return l;
     }
 
-    static Vector3 Pos(string n) => Obj(n).transform.localPosition;
+    static Vector3 Pos(string n) => Play.Find(n).transform.localPosition;
 
     static void Near(float want, float got) => Assert.InRange(got, want - 0.05f, want + 0.05f);
 
@@ -50,7 +44,7 @@ public class ComponentTests
     public void AlignOnStart_KeepsFireProgressUnderFirstLife()
     {
         Champ();
-        Transform life = Obj("Life 1").transform;
+        Transform life = Play.Find("Life 1").transform;
         Near(life.position.y - 1, Pos("Fire progress").y);
         life.position += new Vector3(2, 3, 0);
         Play.Do("wait 0.2");
@@ -108,7 +102,7 @@ public class ComponentTests
     {
         Play.Start("Main");
         Play.Do("click Collect");
-        Assert.Equal(10, Obj("Coins flight").GetComponentsInChildren<FlightingCoin>(true).Length);
+        Assert.Equal(10, Play.Find("Coins flight").GetComponentsInChildren<FlightingCoin>(true).Length);
     }
 
     [Fact]
@@ -117,7 +111,7 @@ public class ComponentTests
         Play.Start("Main");
         Play.Do("click Collect");
         Assert.Contains("Coin(Clone): image coin", Play.Screen);
-        Assert.InRange(Obj("Coin(Clone)").transform.position.y, 1, 5);
+        Assert.InRange(Play.Find("Coin(Clone)").transform.position.y, 1, 5);
         Play.Do("wait 2");
         Assert.DoesNotContain("Coin(Clone)", Play.Screen);
         Assert.Empty(All<FlightingCoin>());
@@ -142,7 +136,7 @@ public class ComponentTests
     public void FootballerTextureLoader_KeeperWearsOpponentKit()
     {
         Play.Start("Championship", () => PlayerPrefs.SetString(Model.plPref_OpponentTeam, "GER"));
-        Assert.Equal("kit_GER", Obj("Keeper").GetComponent<Renderer>().material.mainTexture.name);
+        Assert.Equal("kit_GER", Play.Find("Keeper").GetComponent<Renderer>().material.mainTexture.name);
     }
 
     [Fact]
@@ -174,7 +168,7 @@ public class ComponentTests
         foreach (string c in new[] { "wait 0", "click Next page", "click Next page", "click Previous page", "click Previous page" })
         {
             Play.Do(c);
-            marks += Obj("Page mark 1").GetComponent<Image>().color.a + "" + Obj("Page mark 2").GetComponent<Image>().color.a + " ";
+            marks += Play.Find("Page mark 1").GetComponent<Image>().color.a + "" + Play.Find("Page mark 2").GetComponent<Image>().color.a + " ";
         }
         Assert.Equal("10 01 01 10 10 ", marks);
     }
@@ -184,14 +178,14 @@ public class ComponentTests
     {
         Assert.DoesNotContain("Aim dot", Champ());
         Near(0.65f, Pos("Aim dot 5").y);
-        Near(0.32f, Obj("Aim dot 5").transform.localScale.x);
+        Near(0.32f, Play.Find("Aim dot 5").transform.localScale.x);
     }
 
     [Fact]
     public void HideOnDevice_HidesKickTargetMark()
     {
         Champ();
-        Assert.False(Obj("Kick target mark").activeSelf);
+        Assert.False(Play.Find("Kick target mark").activeSelf);
     }
 
     [Theory]
@@ -216,7 +210,7 @@ public class ComponentTests
     public void MaximizeRectTransform_StatsListTwoViewsWide()
     {
         Menu("click Country stats");
-        var r = (RectTransform)Obj("Stats list").transform;
+        var r = (RectTransform)Play.Find("Stats list").transform;
         Assert.Equal(new Vector2(1200, 0), r.sizeDelta);
         Assert.Equal(Vector2.zero, r.pivot);
     }

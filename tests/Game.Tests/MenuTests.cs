@@ -7,23 +7,10 @@ public class MenuTests
 {
     const string Open = "[Play championship]\n", Locked = "[Play championship] (not pressable)";
 
-    static GameObject Find(Transform t, string name)
-    {
-        if (t.name == name) return t.gameObject;
-        foreach (Transform c in t) { GameObject g = Find(c, name); if (g) return g; }
-        return null;
-    }
-
-    static GameObject Get(string name)
-    {
-        foreach (GameObject r in Host.Roots()) { GameObject g = Find(r.transform, name); if (g) return g; }
-        return null;
-    }
-
     static string Shown(string row)
     {
         var names = new List<string>();
-        foreach (Transform c in Get(row).transform) if (c.gameObject.activeSelf) names.Add(c.name);
+        foreach (Transform c in Play.Find(row).transform) if (c.gameObject.activeSelf) names.Add(c.name);
         return string.Join(" ", names);
     }
 
@@ -43,7 +30,7 @@ public class MenuTests
         Assert.Contains("Your team name: \"SPAIN\"", s);
         Assert.Contains("Opponent name: \"FRANCE\"", s);
         Assert.Contains(Open, s);
-        Assert.Equal("flag_FRA", Get("Opponent").GetComponent<Image>().sprite.name);
+        Assert.Equal("flag_FRA", Play.Find("Opponent").GetComponent<Image>().sprite.name);
         Assert.Contains("scene: Championship", Play.Do("click Play championship", "wait 1.5"));
     }
 

@@ -49,4 +49,12 @@ static class Play
     }
 
     public static string Screen => Player.Screen();
+
+    /// The first object named so, active or not, in hierarchy order.
+    public static GameObject Find(string name)
+    {
+        foreach (GameObject r in Host.Roots())
+            foreach (Transform t in r.GetComponentsInChildren<Transform>(true)) if (t.name == name) return t.gameObject;
+        return null;
+    }
 }
