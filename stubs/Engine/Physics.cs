@@ -99,6 +99,12 @@ namespace UnityEngine
             }
             if (ra >= 0) return SphereBox(pa, ra, pb, hb, out n);
             if (rb >= 0) { float p = SphereBox(pb, rb, pa, ha, out n); n = -n; return p; }
+            return Boxes(pa, ha, pb, hb, out n);
+        }
+
+        // Least overlap of two boxes (centre, half size) over the three axes, and that axis pointing from b to a.
+        static float Boxes(Vector3 pa, Vector3 ha, Vector3 pb, Vector3 hb, out Vector3 n)
+        {
             float best = float.MaxValue;
             n = Vector3.up;
             for (int i = 0; i < 3; i++)
@@ -114,14 +120,7 @@ namespace UnityEngine
             var q = new Vector3(Mathf.Clamp(c.x, p.x - h.x, p.x + h.x), Mathf.Clamp(c.y, p.y - h.y, p.y + h.y), Mathf.Clamp(c.z, p.z - h.z, p.z + h.z));
             var d = c - q;
             if (d.sqrMagnitude > 0) { n = d.normalized; return r - d.magnitude; }
-            float best = float.MaxValue;
-            n = Vector3.up;
-            for (int i = 0; i < 3; i++)
-            {
-                float o = Get(h, i) - Mathf.Abs(Get(c, i) - Get(p, i));
-                if (o < best) { best = o; n = Axis(i, Get(c, i) >= Get(p, i) ? 1 : -1); }
-            }
-            return r + best;
+            return r + Boxes(c, Vector3.zero, p, h, out n);
         }
 
         static float Get(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
