@@ -54,8 +54,6 @@ namespace UnityEngine
             Time.timeScale = 1; building = false; pendingLoad = null;
             Pointer = Acceleration = Vector3.zero; PointerDown = down = prevDown = up = false;
             keys.Clear(); nextKeys.Clear(); QuitRequested = false; PlayerPrefs.values = null;
-            string seed = System.Environment.GetEnvironmentVariable("SEED");
-            if (!string.IsNullOrEmpty(seed)) Random.InitState(int.Parse(seed));
         }
 
         public static void Run(float seconds)

@@ -160,13 +160,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = Seed();
-        static System.Random Seed()
-        {
-            string s = System.Environment.GetEnvironmentVariable("SEED");
-            return string.IsNullOrEmpty(s) ? new System.Random() : new System.Random(int.Parse(s));
-        }
-        public static void InitState(int seed) { rng = new System.Random(seed); }
+        static System.Random rng = new System.Random();
         public static float value => (float)rng.NextDouble();
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     }
