@@ -49,9 +49,13 @@ public static class ChampionshipScene
         return r;
     }
 
-    static Text Banner(string name, Transform parent, out Animator anim)
+    // The banner's "show" clip ends by calling the HUD's hide message, or, with none, by hiding the banner.
+    static Text Banner(string name, Transform parent, out Animator anim, string hide, float length = 1.5f)
     {
         anim = Kit.Anim(name, parent);
+        var clip = new AnimationClip { name = "show", length = length, hideAtEnd = hide == null };
+        if (hide != null) clip.events = new[] { new AnimationEvent { functionName = hide, time = length } };
+        anim.clips = new[] { clip };
         anim.gameObject.SetActive(false);
         return Kit.Text(name + " text", anim.transform);
     }
@@ -161,15 +165,16 @@ public static class ChampionshipScene
         hud.missesText = Reports("Miss", "Fallo", "Fora", "So close", "Casi", "Quase");
         hud.goalText = Reports("Goal", "Gol", "Golo", "Great shot", "Buen tiro", "Belo chute");
         hud.superGoalText = Reports("Super goal", "Supergol", "Supergolo");
-        hud.goalTextField = Banner("Goal banner", hud.transform, out hud.goalAnim);
-        hud.superGoalTextField = Banner("Super goal banner", hud.transform, out hud.superGoalAnim);
-        hud.missTextField = Banner("Miss banner", hud.transform, out hud.missAnim);
-        hud.levelN = Banner("Level banner", hud.transform, out hud.levelAnim);
-        hud.scoreSplashN = Banner("Score splash", hud.transform, out hud.scoreSplashAnim);
+        hud.goalTextField = Banner("Goal banner", hud.transform, out hud.goalAnim, "HideNotifications");
+        hud.superGoalTextField = Banner("Super goal banner", hud.transform, out hud.superGoalAnim, "HideNotifications");
+        hud.missTextField = Banner("Miss banner", hud.transform, out hud.missAnim, "HideNotifications");
+        hud.levelN = Banner("Level banner", hud.transform, out hud.levelAnim, "HideLevel");
+        hud.scoreSplashN = Banner("Score splash", hud.transform, out hud.scoreSplashAnim, "HideScore");
         hud.scoreTextField = Kit.Text("Score", hud.transform, "0");
         hud.xFactorTextField = Kit.Text("Multiplier", hud.transform, "x1");
         hud.xFactorAnim = hud.xFactorTextField.gameObject.AddComponent<Animator>();
-        Banner("Game over", hud.transform, out hud.gameOverSplashAnim).text = "GAME OVER";
+        // The game-over clip lasts until the continue popup, which comes 2 s after the splash.
+        Banner("Game over", hud.transform, out hud.gameOverSplashAnim, null, 2).text = "GAME OVER";
         hud.tutorial = Kit.Ui("Tutorial", hud.transform);
         hud.tutorialTop = Kit.Sprite("Tutorial hand", hud.tutorial.transform, Kit.Art("hand")).gameObject;
         hud.tutorialTop.transform.localPosition = Vector3.up * 2;

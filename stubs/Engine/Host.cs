@@ -79,6 +79,7 @@ namespace UnityEngine
             }
             delta = d;
             Each("Update");
+            foreach (var g in all.ToArray()) foreach (var c in g.comps.ToArray()) if (c is Animator a) a.Step(delta);
             Due(invokes, time, p => { if (!p.m.destroyed) Call(p.m, p.name); });
             foreach (var c in routines.ToArray())
                 if (!c.done && (c.wait is Coroutine s ? s.done : c.wait is WaitForSeconds ? time >= c.until - 1e-5 : frame > c.frame)) Step(c);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's rendering, sound and animation parts: they keep their values, nothing is drawn or heard.
+// Stand-in for Unity's rendering, sound and animation parts: they keep their values and clips run their timing; nothing is drawn or heard.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -54,11 +54,38 @@ namespace UnityEngine
         public void Stop() { playing = false; }
     }
 
+    public class AnimationEvent { public string functionName; public float time; }
+
+    // A state's clip: its events, and whether it ends with its object hidden (a curve on the active flag).
+    public class AnimationClip : Object
+    {
+        public float length;
+        public AnimationEvent[] events = new AnimationEvent[0];
+        public bool hideAtEnd;
+    }
+
+    // States are named after their clips; an event's message goes to the object and up its parents.
     public class Animator : Behaviour
     {
         public string state;
         public Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public void Play(string stateName) { state = stateName; }
+        public AnimationClip[] clips = new AnimationClip[0];
+        AnimationClip clip;
+        float at;
+        public void Play(string stateName) { state = stateName; clip = System.Array.Find(clips, c => c.name == stateName); at = 0; }
+        internal void Step(float delta)
+        {
+            if (clip == null || !enabled || !gameObject.activeInHierarchy) return;
+            var c = clip;
+            float from = at;
+            at += delta;
+            bool end = at >= c.length;
+            if (end) clip = null;
+            foreach (var e in c.events)
+                if (e.time >= from && (e.time < at || end))
+                    for (var t = transform; t; t = t.parent) t.gameObject.SendMessage(e.functionName);
+            if (end && c.hideAtEnd) gameObject.SetActive(false);
+        }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
     }

@@ -41,12 +41,23 @@ public class ChampionshipTests
         Assert.Contains("sound: goal", o);
         Assert.Equal("Goal banner text: \"GOAL\"", Line("Goal banner text"));
         Assert.StartsWith("Keeper: anim Jump", Line("Keeper"));
-        Play.Do("wait 5.5");
+        Play.Do("wait 1.5");
         Assert.Equal("Score splash text: \"+1\"", Line("Score splash text"));
+        Assert.Null(Line("Goal banner"));
+        Play.Do("wait 2");
+        Assert.Equal("Level banner text: \"x2\"", Line("Level banner text"));
+        Assert.Null(Line("Score splash"));
+        Play.Do("wait 2");
+        Assert.Null(Line("Level banner"));
         Assert.Equal("Score: \"1\"", Line("Score:"));
         Assert.Equal("Multiplier: \"x2\"", Line("Multiplier: \""));
         Assert.Null(Line("Tutorial text"));
         Assert.Equal(-21, Ball.instance.transform.position.z, 2);
+        Play.Do(Wide, "wait 1");
+        Assert.Equal("Miss banner text: \"MISS\"", Line("Miss banner text"));
+        Assert.Null(Line("Goal banner"));
+        Play.Do("wait 1");
+        Assert.Null(Line("Miss banner"));
     }
 
     [Fact]
@@ -58,8 +69,9 @@ public class ChampionshipTests
         Kick(Hit);
         Assert.Equal("Multiplier: \"x3\"", Line("Multiplier: \""));
         Assert.Null(Line("Super goal banner text"));
-        Kick(Hit);
+        Play.Do(Hit, "wait 1");
         Assert.Equal("Super goal banner text: \"SUPER GOAL\"", Line("Super goal banner text"));
+        Play.Do("wait 4.5");
         Assert.Equal("Fire ball", Ball.instance.tag);
         Assert.Equal("Multiplier: \"x16\"", Line("Multiplier: \""));
         Assert.Contains("sound: fire kick", Kick(Hit));
@@ -88,6 +100,7 @@ public class ChampionshipTests
         Play.Do("click Continue", "wait 1.5");
         Assert.Equal(0, Coins);
         Assert.Null(Line("[Continue]"));
+        Assert.Null(Line("Game over"));
         Assert.Equal(2, Lost());
         Assert.Contains("log: Kick", Kick(Wide));
         Play.Do("wait 1");
@@ -151,7 +164,6 @@ public class ChampionshipTests
         Assert.Contains("sound: goal", Kick(Hit));
         Assert.Equal(0, Lost());
         Assert.DoesNotContain("sound: goal", Kick(Wide));
-        Assert.Equal("Miss banner text: \"MISS\"", Line("Miss banner text"));
         Assert.Equal(1, Lost());
         Move(new Vector3(0, 1.6f, -1), new Vector3(0, 0, 10));
         Assert.Equal(2, Lost());
