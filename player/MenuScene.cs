@@ -54,11 +54,12 @@ public static class MenuScene
 
     static void Toggles(Transform parent, UnityEngine.Events.UnityAction<Toggle> handler)
     {
-        var group = Kit.Ui("Countries", parent).transform;
+        var group = Kit.Ui("Countries", parent).AddComponent<ToggleGroup>();
         foreach (var c in Codes)
         {
             Toggle t = null;
-            t = Kit.Toggle(c, group, on => handler(t));
+            t = Kit.Toggle(c, group.transform, on => handler(t));
+            t.group = group;
             Kit.Image("Flag", t.transform, Kit.Art("flag_" + c));
         }
     }

@@ -40,11 +40,25 @@ namespace UnityEngine.UI
         public Image image => GetComponent<Image>();
     }
     public class Button : Selectable { public UnityEvent onClick = new UnityEvent(); }
+    // Switching a toggle of the group on switches the one before off; a tap leaves the one that is on on.
+    public class ToggleGroup : MonoBehaviour { internal List<Toggle> toggles = new List<Toggle>(); }
     public class Toggle : Selectable
     {
         bool on;
+        ToggleGroup g;
         public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
-        public bool isOn { get { return on; } set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
+        public ToggleGroup group { get { return g; } set { if (g) g.toggles.Remove(this); g = value; if (g) g.toggles.Add(this); } }
+        public bool isOn
+        {
+            get { return on; }
+            set
+            {
+                if (on == value) return;
+                on = value;
+                if (on && g) foreach (var t in g.toggles.ToArray()) if (t != this) t.isOn = false;
+                onValueChanged.Invoke(value);
+            }
+        }
     }
     public class ScrollRect : MonoBehaviour { public float verticalNormalizedPosition; }
 }

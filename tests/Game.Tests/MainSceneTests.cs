@@ -242,7 +242,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void OptionsSetVolumesKeptForNextStartAndMusicSwitchMutes() {
+    public void OptionsSetVolumesKeptForNextStartAndMusicSwitchMutesAndUnmutes() {
         Run();
         Assert.Contains("sound: click", Play.Do("click Options", "click Sound 1", "click Music 0"));
         Assert.Equal(1f, SoundsController.instance.goal.volume);
@@ -255,6 +255,8 @@ public class MainSceneTests
         Assert.Equal(1f, snd.menuMusicBg.volume);
         Play.Do("click Music off");
         Assert.Equal(0f, snd.menuMusicBg.volume);
+        Play.Do("click Music off");
+        Assert.Equal(0.5f, snd.menuMusicBg.volume);
     }
 
     [Fact]

@@ -31,6 +31,12 @@ public class MenuTests
         Assert.Contains("Opponent name: \"FRANCE\"", s);
         Assert.Contains(Open, s);
         Assert.Equal("flag_FRA", Play.Find("Opponent").GetComponent<Image>().sprite.name);
+        Play.Do("click Your team", "click ITA", "click Your team", "click ITA");
+        s = Play.Screen;
+        Assert.Contains("[ ] ESP", s);
+        Assert.Contains("[x] ITA", s);
+        Play.Do("click Back");
+        Assert.Contains("Your team name: \"ITALY\"", Play.Screen);
         Assert.Contains("scene: Championship", Play.Do("click Play championship", "wait 1.5"));
     }
 
