@@ -37,6 +37,7 @@ public static class Player {
                 for (int i = 1; i <= n; i++) { Host.Pointer = Vector3.Lerp(from, to, (float)i / n); Host.Frame(); }
                 Host.PointerDown = false;
                 break;
+            case "tilt": Host.Acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3])); break;
             case "key": Host.PressKey((KeyCode)System.Enum.Parse(typeof(KeyCode), rest, true)); break;
             case "wait": Host.Run(F(rest)); return;
             case "screen": foreach (string s in Screen().Split('\n')) if (s != "") Host.Write(s); return;
@@ -91,8 +92,8 @@ public static class Player {
             if (c is Button b) lines.Add("[" + g.name + "]" + (b.interactable ? "" : " (not pressable)"));
             else if (c is Toggle tg) lines.Add((tg.isOn ? "[x] " : "[ ] ") + g.name);
             else if (c is Text tx) lines.Add(g.name + ": \"" + tx.text.Replace("\n", " ") + "\"");
-            else if (c is Image im && im.sprite && !g.GetComponent<Selectable>()) lines.Add(g.name + ": image " + im.sprite.name);
-            else if (c is SpriteRenderer sr && sr.enabled && sr.sprite) lines.Add(g.name + ": image " + sr.sprite.name);
+            else if (c is Image im && im.sprite && im.color.a > 0 && !g.GetComponent<Selectable>()) lines.Add(g.name + ": image " + im.sprite.name);
+            else if (c is SpriteRenderer sr && sr.enabled && sr.sprite && sr.color.a > 0) lines.Add(g.name + ": image " + sr.sprite.name);
             else if (c is Animator an) {
                 string s = an.state ?? "";
                 foreach (var p in an.parameters) if (p.Value is bool v && v) s += " " + p.Key;

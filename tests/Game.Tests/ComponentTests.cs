@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class ComponentTests
@@ -56,8 +55,7 @@ public class ComponentTests
     public void BackGroundAccelerometerMover_TiltMovesStands()
     {
         Champ();
-        Host.Acceleration = new Vector3(1.2f, 0, -1.6f);
-        Play.Do("wait 3");
+        Play.Do("tilt 1.2 0 -1.6", "wait 3");
         Near(6, Pos("Stands").x);
         Near(12, Pos("Stands").y);
     }
@@ -168,7 +166,8 @@ public class ComponentTests
         foreach (string c in new[] { "wait 0", "click Next page", "click Next page", "click Previous page", "click Previous page" })
         {
             Play.Do(c);
-            marks += Play.Find("Page mark 1").GetComponent<Image>().color.a + "" + Play.Find("Page mark 2").GetComponent<Image>().color.a + " ";
+            string s = Play.Screen;
+            marks += (s.Contains("Page mark 1:") ? "1" : "0") + (s.Contains("Page mark 2:") ? "1" : "0") + " ";
         }
         Assert.Equal("10 01 01 10 10 ", marks);
     }
