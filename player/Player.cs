@@ -73,7 +73,7 @@ public static class Player {
         Collider c = g.GetComponent<Collider>();
         Collider2D c2 = g.GetComponent<Collider2D>();
         if (b) { if (b.interactable) b.onClick.Invoke(); else Host.Write("log: " + name + " can't be pressed"); }
-        else if (t) t.isOn = !t.isOn || t.group;
+        else if (t) t.isOn = !t.isOn || t.group; // a tap flips a toggle, but one in a group stays on
         else if ((!c || c.enabled) && (!c2 || c2.enabled)) g.SendMessage("OnMouseDown");
     }
 

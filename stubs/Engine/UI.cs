@@ -40,7 +40,7 @@ namespace UnityEngine.UI
         public Image image => GetComponent<Image>();
     }
     public class Button : Selectable { public UnityEvent onClick = new UnityEvent(); }
-    // Switching a toggle of the group on switches the one before off; a tap leaves the one that is on on.
+    // Switching a toggle of the group on switches the others off, and they are notified.
     public class ToggleGroup : MonoBehaviour { internal List<Toggle> toggles = new List<Toggle>(); }
     public class Toggle : Selectable
     {
