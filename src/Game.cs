@@ -499,7 +499,7 @@ public class Game : MonoBehaviour
         }
         // The kick fires on release, or once the finger has been rising for more than a second,
         // but only when it is above the start threshold; a release below the threshold does not
-        // kick.
+        // kick, and any release ends the swipe.
         if ((isMouseDown && Input.GetMouseButtonUp(0) && Input.mousePosition.y > (startMousePos.y + Screen.height * 0.01f)) ||
             (isMouseDown && (Time.time - startmousetime) > 1.0f && Input.mousePosition.y > (startMousePos.y + Screen.height * 0.01f)))
         {
@@ -569,6 +569,10 @@ public class Game : MonoBehaviour
 
                 Kick();
             }
+        }
+        if (Input.GetMouseButtonUp(0))
+        {
+            isMouseDown = false;
         }
 
     }

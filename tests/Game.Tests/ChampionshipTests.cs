@@ -35,7 +35,7 @@ public class ChampionshipTests
         Play.Do("wait 3");
         Assert.Equal("Tutorial text: \"Swipe up from the bottom to kick\"", Line("Tutorial text"));
         Assert.Equal(0, Find<Black>().GetComponent<GUITexture>().color.a, 2);
-        Assert.DoesNotContain("log: Kick", Play.Do("swipe 360 400 360 1000 0.3"));
+        Assert.DoesNotContain("log: Kick", Play.Do("swipe 360 400 360 1000 0.3", "swipe 360 100 500 90 0.3", "swipe 360 400 360 1000 0.3"));
         string o = Play.Do(Hit, "wait 1");
         Assert.Contains("sound: kick", o);
         Assert.Contains("sound: goal", o);
