@@ -373,6 +373,7 @@ public class MainMenu : MonoBehaviour
         this.SettingsMenuWnd.SetActive(false);
         this.TeamSelectionMenuWnd.SetActive(false);
         this.PrepareToMatchMenuWnd.SetActive(false);
+        this.OpponentSelectionMenuWnd.SetActive(false);
         this.CountryStatsMenuWnd.SetActive(false);
 
         // Saving before overwriting is what lets OnShowPreviousMenu step back; every Show method
@@ -399,6 +400,7 @@ public class MainMenu : MonoBehaviour
         this.MainMenuWnd.SetActive(false);
         this.SettingsMenuWnd.SetActive(false);
         this.PrepareToMatchMenuWnd.SetActive(false);
+        this.OpponentSelectionMenuWnd.SetActive(false);
         this.CountryStatsMenuWnd.SetActive(false);
 
         this.TeamSelectionMenuWnd.SetActive(true);

@@ -75,6 +75,10 @@ public class MenuTests
         Assert.Contains("[Choose team]", s);
         Assert.DoesNotContain("BEL", s);
         Assert.DoesNotContain("[World menu]", s);
+        Play.Do("click Choose opponent", "key Escape", "click Menu panels");
+        s = Play.Screen;
+        Assert.Contains("[World menu]", s);
+        Assert.DoesNotContain("BEL", s);
     }
 
     [Fact]
