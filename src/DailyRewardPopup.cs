@@ -12,6 +12,7 @@ public class DailyRewardPopup : PopupBase {
     }
 
     public void CollectCoinsReward() {
+        if (IsInvoking("Hide")) return;
         Model.instance.AddCoins(Model.instance.dailyreward[Mathf.Min(Model.instance.DaysAmount - 1, 4)]); //добавляем монетки игроку
         Model.instance.AddCoinsFlight(days[0].transform);
         Invoke("Hide", 1f);

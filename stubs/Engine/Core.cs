@@ -116,6 +116,7 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
         public void Invoke(string method, float delay) { Host.invokes.Add(new Host.Pending { m = this, name = method, at = Host.time + delay }); }
+        public bool IsInvoking(string method) => Host.invokes.Exists(p => p.m == this && p.name == method);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine, null);
         public Coroutine StartCoroutine(string method)

@@ -74,7 +74,7 @@ public class MainSceneTests
         Run(5, null);
         InOrder(Play.Screen, "Day: \"DAY 1\"", "Coins: \"10\"", "Day: \"DAY 2\"", "Coins: \"20\"", "Day: \"DAY 4\"",
             "Coins: \"40\"", "Day: \"DAY 5\"", "Box: image prize_box", "Reward coins: \"10\"", "[Collect]");
-        Play.Do("click Collect");
+        Play.Do("click Collect", "click Collect");
         Assert.True(Flying > 0);
         Assert.Contains("Coins amount: \"15\"", Play.Screen);
         Play.Do("wait 1.5");
