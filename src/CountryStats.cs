@@ -153,6 +153,12 @@ public class CountryStats : MonoBehaviour {
             return (y.Score.CompareTo(x.Score));
         });
 
+        for (int i = 3; i < Groups.Length; i++) {
+            Groups[i].Countries.Sort(delegate(Country x, Country y) {
+                return (y.Score.CompareTo(x.Score));
+            });
+        }
+
 
         OnCountryStatsUpdatedEvent(new CountryStatsEventArgs(Groups));
         onRefresh();

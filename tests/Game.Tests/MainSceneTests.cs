@@ -119,6 +119,11 @@ public class MainSceneTests
         Play.Do("click Rating");
         InOrder(Play.Screen, "SPAIN\"", "Score: \"120\"", "GERMANY", "Score: \"110\"", "FRANCE", "ITALY", "PORTUGAL",
             "ENGLAND", "NETHERLANDS", "BELGIUM", "Score: \"50\"");
+        var groupD = CountryStats.instance.Groups[3].Countries;
+        groupD.Reverse();
+        CountryStats.instance.RefreshScores();
+        Play.Do("wait 0.5");
+        Assert.Equal(new[] { "NED", "BEL" }, groupD.ConvertAll(c => c.UefaCode));
     }
 
     [Fact]
