@@ -68,8 +68,8 @@ public class GoalkeeperAI : MonoBehaviour
 
     public void JumpLeft(float x)
     {
-        // Moves by the raw offset; a value beyond 3 either way becomes -3.
-        x = x - GetComponent<Transform>().position.x;
+        // Like JumpRight, three times the offset; a value beyond 3 either way becomes -3.
+        x = (x - GetComponent<Transform>().position.x) * 3;
         StopCoroutine("WaitProcess");
         isJumped = true;
         animator.SetBool("jumpLeft", true);

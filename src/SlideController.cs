@@ -20,7 +20,7 @@ public class SlideController : MonoBehaviour {
 
     void Update () {
         if (isMouseDown) {
-            pagesConteiner.localPosition = Vector3.right * (startPosX + (Input.mousePosition.x - startMouseX));
+            pagesConteiner.localPosition = new Vector3(startPosX + (Input.mousePosition.x - startMouseX), pagesConteiner.localPosition.y, pagesConteiner.localPosition.z);
         }
 
         if (Input.GetMouseButtonDown(0)) {
