@@ -27,7 +27,7 @@ public class ChampionshipTests
     static T Find<T>() where T : Component => Host.Roots().Select(r => r.GetComponent<T>()).First(c => c != null);
 
     [Fact]
-    public void Job11_KickScoresAndSetsUpNextLevel()
+    public void KickScoresAndSetsUpNextLevel()
     {
         Start(0);
         Assert.Equal(-18, Ball.instance.transform.position.z, 2);
@@ -61,7 +61,7 @@ public class ChampionshipTests
     }
 
     [Fact]
-    public void Job12_StreakBringsFireBallAndMultiplierByLevelAndStreak()
+    public void StreakBringsFireBallAndMultiplierByLevelAndStreak()
     {
         Start(0);
         Kick(Hit);
@@ -84,7 +84,7 @@ public class ChampionshipTests
     }
 
     [Fact]
-    public void Job13_LivesGameOverAndContinueWithAndWithoutCoins()
+    public void LivesGameOverAndContinueWithAndWithoutCoins()
     {
         Start(50);
         for (int i = 1; i <= 3; i++)
@@ -111,7 +111,7 @@ public class ChampionshipTests
     }
 
     [Fact]
-    public void Job14_QuickShopBuysFireBallLockedWhileOneIsInPlay()
+    public void QuickShopBuysFireBallLockedWhileOneIsInPlay()
     {
         Start(100);
         Assert.Equal("[Super ball]", Line("[Super ball]"));
@@ -129,7 +129,7 @@ public class ChampionshipTests
     }
 
     [Fact]
-    public void Job15_PauseStopsKickAndTime()
+    public void PauseStopsKickAndTime()
     {
         Start(0);
         Play.Do("click Pause");
@@ -149,7 +149,7 @@ public class ChampionshipTests
     }
 
     [Fact]
-    public void Job16_StartAndContinueSendAnalytics()
+    public void StartAndContinueSendAnalytics()
     {
         Start(50);
         Assert.Contains("analytics: Game / Championship / -1", Play.Out);
