@@ -4,7 +4,6 @@
  */
 using System.Collections;
 using UnityEngine;
-using System.Collections;
 
 public class GoalkeeperAI : MonoBehaviour
 {
