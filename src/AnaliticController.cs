@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AnaliticController : object {
+public class AnaliticController {
 
     public static void SendEvent(string category, string eventName, int val = -1) {
         if (Analytics.gua != null) {

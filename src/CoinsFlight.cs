@@ -11,10 +11,10 @@ public class CoinsFlight : MonoBehaviour {
 	
 	public void Flight (Vector3 fromPosition, Vector3 toPosition = new Vector3()) {
 		for (int i = 0; i < 10; i++) {
-			GameObject newCoin = (GameObject)GameObject.Instantiate(coinPrefab);
+			GameObject newCoin = GameObject.Instantiate(coinPrefab);
 			newCoin.transform.SetParent(transform);
 			newCoin.transform.position = new Vector3(fromPosition.x, fromPosition.y, transform.position.z);
-			newCoin.gameObject.SetActive(true);
+			newCoin.SetActive(true);
 			newCoin.GetComponent<FlightingCoin>().Flight(toPosition, i*Random.Range(0.01f, 0.05f));
 		}
 	}

@@ -120,8 +120,8 @@ public class Game : MonoBehaviour
     /// </summary>
     void ActivateFireBall()
     {
-        Destroy(ball.gameObject);
-        ball = Instantiate(ballFirePrefab, kickPositions[Mathf.Min(curLevel, kickPositions.Length - 1)].position, new Quaternion(0, 0, 0, 0)) as GameObject;
+        Destroy(ball);
+        ball = Instantiate(ballFirePrefab, kickPositions[Mathf.Min(curLevel, kickPositions.Length - 1)].position, new Quaternion(0, 0, 0, 0));
         withoutMissing = 3;
         scoreXFactor = (curLevel + 1) * 4 + (withoutMissing - 3);
         // The level display shows the new factor at once; the HUD multiplier follows one second
@@ -155,7 +155,7 @@ public class Game : MonoBehaviour
         defendersArray[2].SetActive(false);
         defendersArray[3].SetActive(false);
         
-        black = Instantiate(blackPrefab) as GameObject;
+        black = Instantiate(blackPrefab);
         bl = black.GetComponent<Black>();
         bl.SetAlpha(0, 1);
 
@@ -214,7 +214,7 @@ public class Game : MonoBehaviour
         }
         // A streak of three or more goals spawns a fire ball; otherwise the regular ball gets the
         // material whose index is stored in PlayerPrefs.
-        ball = Instantiate((withoutMissing < 3 ? ballPrefab : ballFirePrefab), kickPositions[Mathf.Min(curLevel, kickPositions.Length - 1)].position, new Quaternion(0, 0, 0, 0)) as GameObject;
+        ball = Instantiate((withoutMissing < 3 ? ballPrefab : ballFirePrefab), kickPositions[Mathf.Min(curLevel, kickPositions.Length - 1)].position, new Quaternion(0, 0, 0, 0));
         if (withoutMissing < 3)
         {
             ball.GetComponent<Renderer>().material = ballMaterials[PlayerPrefs.GetInt(Model.plPref_CurrentBallIndex)];

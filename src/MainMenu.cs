@@ -175,7 +175,7 @@ public class MainMenu : MonoBehaviour
             {
                 if (country.UefaCode == sender.name)
                 {
-                    this.TeamSelected.GetComponent<Button>().image.sprite = (Sprite)country.Flag;
+                    this.TeamSelected.GetComponent<Button>().image.sprite = country.Flag;
                     var teamText = this.TeamSelectedText.GetComponent<Text>();
                     if (teamText != null)
                     {
@@ -222,7 +222,7 @@ public class MainMenu : MonoBehaviour
             {
                 if (country.UefaCode == sender.name)
                 {
-                    this.OpponentSelected.GetComponent<Button>().image.sprite = (Sprite)country.Flag;
+                    this.OpponentSelected.GetComponent<Button>().image.sprite = country.Flag;
                     var teamText = this.OpponentSelectedText.GetComponent<Text>();
                     if (teamText != null)
                     {
@@ -589,7 +589,7 @@ public class MainMenu : MonoBehaviour
 
     void OnPlayArcade()
     {
-        black = Instantiate(blackPrefab) as GameObject;
+        black = Instantiate(blackPrefab);
         Black bl = black.GetComponent<Black>();
         bl.SetAlpha(1, 0);
         bl.SetAlpha(0, 0);
@@ -601,7 +601,7 @@ public class MainMenu : MonoBehaviour
 
     void OnPlay()
     {
-        black = Instantiate(blackPrefab) as GameObject;
+        black = Instantiate(blackPrefab);
         Black bl = black.GetComponent<Black>();
         bl.SetAlpha(1, 0);
         bl.SetAlpha(0, 0);

@@ -41,7 +41,7 @@ public class UIMainScreen : ScreenBase
     {
         base.Show();
         Invoke("InitScore", 1f);
-        CountryStats.instance.onRefresh += new CountryStats.RefreshEvent(InitScore);
+        CountryStats.instance.onRefresh += InitScore;
     }
 
    
@@ -64,7 +64,7 @@ public class UIMainScreen : ScreenBase
    
     private void OnDisable()
     {
-        CountryStats.instance.onRefresh -= new CountryStats.RefreshEvent(InitScore);
+        CountryStats.instance.onRefresh -= InitScore;
     }
 
     private void OnEnable()

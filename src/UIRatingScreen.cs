@@ -10,15 +10,15 @@ public class UIRatingScreen : ScreenBase
     // Start is called before the first frame update
     void Start()
     {
-        CountryStats.instance.onRefresh -= new CountryStats.RefreshEvent(InitScore);
-        CountryStats.instance.onRefresh += new CountryStats.RefreshEvent(InitScore);
+        CountryStats.instance.onRefresh -= InitScore;
+        CountryStats.instance.onRefresh += InitScore;
         InitScore();
         ShowOverAll();
     }
 
     void OnDisable()
     {
-        CountryStats.instance.onRefresh -= new CountryStats.RefreshEvent(InitScore);
+        CountryStats.instance.onRefresh -= InitScore;
     }
 
     public override void Show()
@@ -26,7 +26,7 @@ public class UIRatingScreen : ScreenBase
         base.Show();
         if (CountryStats.instance != null)
         {
-            CountryStats.instance.onRefresh += new CountryStats.RefreshEvent(InitScore);
+            CountryStats.instance.onRefresh += InitScore;
         }
         
         InitScore();
