@@ -143,7 +143,6 @@ public class Game : MonoBehaviour
     {
         Time.timeScale = 1;
         UIControllerChampionship.chInstance.game.isPaused = false;
-        Transform backGround = GetComponent<Transform>();
 
         gameUI.hud.ResetGoals();
         StartGame();
@@ -219,8 +218,6 @@ public class Game : MonoBehaviour
         {
             ball.GetComponent<Renderer>().material = ballMaterials[PlayerPrefs.GetInt(Model.plPref_CurrentBallIndex)];
         }
-        float dist = Vector3.Distance(wall.position, ball.transform.position);
-        float g = (dist - minKickDistance) / (maxKickDistande - minKickDistance);
         // Example: level 2 with a streak of 4 gives (2 + 1) * 4 + 1 = 13 points per goal; without
         // a streak it gives 3.
         if (withoutMissing > 2)
@@ -307,7 +304,7 @@ public class Game : MonoBehaviour
                 // each second.
                 cameraXOrientir.position = ball.transform.position + ball.GetComponent<Rigidbody>().velocity;
                 cameraXOrientir.RotateAround(ball.transform.position, Vector3.up, Time.fixedDeltaTime * 45 * ballSpinValue);
-                ball.GetComponent<Rigidbody>().velocity = (cameraXOrientir.position - ball.transform.position) * 1;
+                ball.GetComponent<Rigidbody>().velocity = cameraXOrientir.position - ball.transform.position;
             }
         
             // The keeper dives once, when the ball comes within 15 units of it along z. If the
@@ -508,11 +505,10 @@ public class Game : MonoBehaviour
             if (!isBallKicked)
             {       
                 endMousePos = Input.mousePosition;
-                float a = Vector3.Distance(middleMousePos, endMousePos) / Screen.height / (Time.time - startmousetime);
                 // Power is 0.1 plus the length of the rising stroke, in screen heights per second,
                 // capped at 2. Example: half the screen height in 0.25 s gives 0.5 / 0.25 = 2, so
                 // playerForce is 2.1.
-                playerForce = 0.1f + Mathf.Min(2.0f, Vector3.Distance(middleMousePos, endMousePos) / Screen.height / (Time.time - startmousetime) / 1f);
+                playerForce = 0.1f + Mathf.Min(2.0f, Vector3.Distance(middleMousePos, endMousePos) / Screen.height / (Time.time - startmousetime));
                 print(playerForce);
                 // Spin comes from how far the end of the swipe pulled back from its extreme
                 // sideways point, as a share of screen width, and that extreme point becomes the
@@ -586,8 +582,6 @@ public class Game : MonoBehaviour
     void Kick()
     {
         print("Kick");
-        float screenHalf = Screen.width;
-        float firstXnorm = (firstMaxPoint - startMousePos).normalized.x;
 
         cameraXOrientir.position = ChampionshipCamera.ScreenToWorldPoint(new Vector3(firstMaxPoint.x, firstMaxPoint.y, 20));
         kickTargedDebug.position = cameraXOrientir.position;

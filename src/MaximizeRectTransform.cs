@@ -12,7 +12,6 @@ public class MaximizeRectTransform : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		Vector3 originalPos = gameObject.GetComponent<RectTransform>().localPosition;
 		gameObject.GetComponent<RectTransform>().pivot = new Vector2(0,0);
 		// sizeDelta is the size beyond the anchors' span. With unstretched anchors, a viewport 800
 		// wide and multiplyFactor 3 give a width of 2400, growing right from the bottom-left pivot
