@@ -14,7 +14,6 @@ using UnityEngine.UI;
 public class MainMenu : MonoBehaviour
 {
 
-#pragma warning disable 0618
     public Transform teamEnemyWindow, teamyourWindow, mainMenuWindow, top10, countryStats,
          loaderScreen, helloScreen, helloScreen2;
     /// <summary>
@@ -66,7 +65,6 @@ public class MainMenu : MonoBehaviour
     private float hideX = -9.0f;
 
     private bool isCountryCHoosing = true;
-#pragma warning restore 0618
 
     // Use this for initialization
     void Start()
@@ -301,9 +299,7 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     void OnCloseStartPopup()
     {
-#pragma warning disable 0618
         helloScreen2.gameObject.SetActive(false);
-#pragma warning restore 0618
         SoundsController.instance.GetComponent<AudioSource>().Play();
         this.OnShowMainMenu();
     }
@@ -316,9 +312,7 @@ public class MainMenu : MonoBehaviour
     void OnShowBasketPopup()
     {
         SoundsController.instance.GetComponent<AudioSource>().Stop();
-#pragma warning disable 0618
         helloScreen2.gameObject.SetActive(true);
-#pragma warning restore 0618
         
         iTween.MoveTo(helloScreen2.gameObject, Vector3.zero, 0.3f);
         helloScreen.position = Vector3.right * hideX;
