@@ -11,7 +11,7 @@ public class GraphicPager : MonoBehaviour {
     private int cursor;
     private bool IsInitialized;
 
-    private Color visible = new Color(1, 1, 1, 1);
+    private Color visible = Color.white;
     private Color hidden = new Color(1, 1, 1, 0);
 
     public GameObject ScrollSnap;

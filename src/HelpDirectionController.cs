@@ -45,7 +45,7 @@ public class HelpDirectionController : MonoBehaviour
             // Item i sits 0.25 + 0.1i units up and shrinks by 0.02 per step, so item 5 sits at
             // 0.75 with scale 0.3.
             items[i].transform.localPosition = Vector3.up * (0.25f + i * 0.1f);
-            items[i].transform.localScale = new Vector3(1, 1, 1) * (0.4f - i * 0.02f);
+            items[i].transform.localScale = Vector3.one * (0.4f - i * 0.02f);
         }
     }
 
@@ -61,9 +61,9 @@ public class HelpDirectionController : MonoBehaviour
                 // light up.
                 item.color = new Color(1, 1, 1, 0.3f);
             }
-            items[itemCointer % items.Length].color = new Color(1, 1, 1, 1);
-            items[(itemCointer + 1) % items.Length].color = new Color(1, 1, 1, 1);
-            items[(itemCointer + 2) % items.Length].color = new Color(1, 1, 1, 1);
+            items[itemCointer % items.Length].color = Color.white;
+            items[(itemCointer + 1) % items.Length].color = Color.white;
+            items[(itemCointer + 2) % items.Length].color = Color.white;
             itemCointer++;
             yield return new WaitForSeconds(interval);
         }

@@ -33,7 +33,7 @@ public class LoadingMatchScreen : MonoBehaviour
         yield return new WaitForSeconds(0.001f);
         vs.GetComponent<Renderer>().enabled = true;
         vs.transform.localScale = new Vector3(3, 3, 3);
-        iTween.ScaleTo(vs, iTween.Hash("scale", new Vector3(1, 1, 1), "time", 0.1f, "easetype", iTween.EaseType.linear));
+        iTween.ScaleTo(vs, iTween.Hash("scale", Vector3.one, "time", 0.1f, "easetype", iTween.EaseType.linear));
 
         yield return new WaitForSeconds(0.4f);
         topTeam.transform.position = Vector3.right * 4;
@@ -49,7 +49,7 @@ public class LoadingMatchScreen : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
 
         loading.SetActive(true);
-        iTween.ScaleTo(loading, iTween.Hash("scale", new Vector3(1, 1, 1), "time", 0.1f, "easetype", iTween.EaseType.linear));
+        iTween.ScaleTo(loading, iTween.Hash("scale", Vector3.one, "time", 0.1f, "easetype", iTween.EaseType.linear));
         yield return new WaitForSeconds(1);
 
         LoadGame();

@@ -12,7 +12,7 @@ public class MaximizeRectTransform : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		gameObject.GetComponent<RectTransform>().pivot = new Vector2(0,0);
+		gameObject.GetComponent<RectTransform>().pivot = Vector2.zero;
 		// sizeDelta is the size beyond the anchors' span. With unstretched anchors, a viewport 800
 		// wide and multiplyFactor 3 give a width of 2400, growing right from the bottom-left pivot
 		// set above.

@@ -81,7 +81,7 @@ public class UIMainScreen : ScreenBase
         {
             top3list[i].score.text = CountryStats.instance.Countries[i].Score.ToString();
             top3list[i].name.text = CountryStats.instance.Countries[i].Name.ToUpper();
-            top3list[i].flag.color = new Color(1,1,1,1);
+            top3list[i].flag.color = Color.white;
             top3list[i].flag.sprite = CountryStats.instance.Countries[i].Flag;
         }
 

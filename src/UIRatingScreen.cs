@@ -38,7 +38,7 @@ public class UIRatingScreen : ScreenBase
         {
             overallist[i].score.text = CountryStats.instance.Countries[i].Score.ToString();
             overallist[i].name.text = CountryStats.instance.Countries[i].Name.ToUpper();
-            overallist[i].flag.color = new Color(1, 1, 1, 1);
+            overallist[i].flag.color = Color.white;
             overallist[i].flag.sprite = CountryStats.instance.Countries[i].Flag;
         }
 
