@@ -250,9 +250,9 @@ public class Game : MonoBehaviour
         // Puts the camera 5 units behind the ball on the side away from the wall, at height 0.67,
         // looking at the wall. The follow script stays locked for one second so it does not move
         // the camera from here.
-        Vector3 shift = ball.transform.position + Vector3.up + ((ball.transform.position - wall.position).normalized * 5f);
-        shift.y = 0.67f;
-        ChampionshipCamera.transform.position = shift;
+        Vector3 cameraPosition = ball.transform.position + Vector3.up + ((ball.transform.position - wall.position).normalized * 5f);
+        cameraPosition.y = 0.67f;
+        ChampionshipCamera.transform.position = cameraPosition;
         ChampionshipCamera.transform.LookAt(wall.position);
 
         shadow.position = new Vector3(ball.transform.position.x, shadow.position.y, ball.transform.position.z);
@@ -265,9 +265,9 @@ public class Game : MonoBehaviour
         bool b = Random.Range(-1f, 1f) > 0;
         // Defenders stand 14 units from the ball toward the wall and face the camera. Each one
         // shows with a 50% chance, so a kick may face none.
-        Vector3 shift2 = ball.transform.position + (wall.position - ball.transform.position).normalized * 14;
-        shift2.y = -0.97f;
-        defenders.position = shift2;
+        Vector3 defendersPosition = ball.transform.position + (wall.position - ball.transform.position).normalized * 14;
+        defendersPosition.y = -0.97f;
+        defenders.position = defendersPosition;
 
         defenders.LookAt(ChampionshipCamera.transform.position);
         foreach (GameObject o in defendersArray)
